@@ -213,7 +213,8 @@ namespace Signal_Generator
 
             System.Media.SoundPlayer player = new System.Media.SoundPlayer(stream);
             player.PlayLooping();
-            writer.Close();
+            // Flushed, not closed: the player may still be reading the stream.
+            writer.Flush();
             return player;
         } // end PlaySignal()
     } // end class Generator

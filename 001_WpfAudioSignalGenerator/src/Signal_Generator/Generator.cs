@@ -91,6 +91,7 @@ namespace Signal_Generator
             const double TAU = 2 * Math.PI;
 
             format.dwSamplesPerSecond = sampleRate;
+            format.dwBytesPerSecond = sampleRate * format.wFrameSize;
 
             // Integer seconds times rate. Non-sweep shapes always get 10 s, so 44100 Hz gives
             // 441000 samples. A sweep lasts sweepTime seconds, and duration is a ushort, so
@@ -201,9 +202,9 @@ namespace Signal_Generator
                 case 6:
                     for (uint step = 0; step < period; step++)
                     {
-                        // step is uint, so the square and the division by sweepTime use integer
-                        // arithmetic before the conversion to double.
-                        short sample = (short)(amp * Math.Sin((1.413716694115407 / sampleRate) * ((((step + 1) * (step + 1)) / sweepTime) - 1)));
+                        // The square is taken in double: as a uint it would overflow from step
+                        // 65535 on, which every sweep longer than 1.49 s reaches.
+                        short sample = (short)(amp * Math.Sin((1.413716694115407 / sampleRate) * ((((step + 1.0) * (step + 1)) / sweepTime) - 1)));
                         writer.Write(sample);
                     }
                     break;

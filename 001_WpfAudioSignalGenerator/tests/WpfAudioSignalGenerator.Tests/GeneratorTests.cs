@@ -37,6 +37,7 @@ namespace WpfAudioSignalGenerator.Tests
             Assert.Equal(1, BitConverter.ToUInt16(wav, 20));             // PCM
             Assert.Equal(1, BitConverter.ToUInt16(wav, 22));             // mono
             Assert.Equal(8000u, BitConverter.ToUInt32(wav, 24));
+            Assert.Equal(8000u * 2, BitConverter.ToUInt32(wav, 28));    // byte rate
             Assert.Equal(2, BitConverter.ToUInt16(wav, 32));             // frame size
             Assert.Equal(16, BitConverter.ToUInt16(wav, 34));
             Assert.Equal(0x61746164u, BitConverter.ToUInt32(wav, 36));   // "data"
@@ -47,6 +48,20 @@ namespace WpfAudioSignalGenerator.Tests
             for (int n = 0; n < 80000; n += 997)
             {
                 Assert.Equal((short)(amp * Math.Sin(2 * Math.PI * 1000 * n / 8000)), Sample(wav, n), 1.0);
+            }
+        }
+
+        [Fact]
+        public void SweepLongerThanOneAndAHalfSecondsKeepsItsPhase()
+        {
+            byte[] wav = Play(1000, 2, 44100, 6);
+
+            Assert.Equal(44 + 88200 * 2, wav.Length);
+            double amp = UInt16.MaxValue >> 1;
+            for (int n = 65530; n < 88200; n += 101)
+            {
+                double square = (n + 1.0) * (n + 1.0);
+                Assert.Equal((short)(amp * Math.Sin(1.413716694115407 / 44100 * (square / 2 - 1))), Sample(wav, n), 1.0);
             }
         }
     }

@@ -65,10 +65,6 @@ namespace WpfCustomControlLibrary
                 ClickedOff(this, EventArgs.Empty); //call all métodos subscritos
         }
 
-        /// <summary>
-        /// Hooked to PreviewMouseLeftButtonUp, so the knob flips on release while the label flips
-        /// on press.
-        /// </summary>
         private void OnEllipseLeftBtnDown(object sender, MouseButtonEventArgs e)
         {
             // Any state other than SwitchOffState counts as on, so this click turns it off.

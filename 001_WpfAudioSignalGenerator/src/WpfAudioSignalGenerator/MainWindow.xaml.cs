@@ -174,9 +174,8 @@ namespace WpfAudioSignalGenerator
             if (rbSampleRate.IsChecked == true)
             {
                 bSampleRate = (byte)(bSampleRate - 1);
-                // Wrap to 255 resets to index 0. Indices 11 and 12 match no case and leave
-                // dwsampleRate unchanged.
-                if (bSampleRate < 0 || bSampleRate > 12)
+                // Stepping below 0 wraps the byte to 255, which this test resets to index 0.
+                if (bSampleRate < 0 || bSampleRate > 10)
                     bSampleRate = 0;
 
                 // Pink noise and sweep stay pinned to 44100 Hz whatever is selected.
@@ -386,10 +385,9 @@ namespace WpfAudioSignalGenerator
             if (rbSampleRate.IsChecked == true)
             {
                 bSampleRate = (byte)(bSampleRate + 1);
-                // Stepping past 12 is held at 12, which matches no case, so the rate stays
-                // unchanged.
-                if (bSampleRate < 0 || bSampleRate > 12)
-                    bSampleRate = 12;
+                // Stepping past 10, the last rate, is held at 10.
+                if (bSampleRate < 0 || bSampleRate > 10)
+                    bSampleRate = 10;
 
                 if (bWaveShape == 4 || bWaveShape == 6)
                     bSampleRate = 5;
@@ -659,8 +657,8 @@ namespace WpfAudioSignalGenerator
 
         private void OnMouseDownMoveApp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            // Dragging from any button except the middle one moves the borderless window.
-            if (e.MiddleButton != System.Windows.Input.MouseButtonState.Pressed)
+            // Only the left button drags the borderless window: DragMove throws for any other.
+            if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
             {
                 this.DragMove();
             }

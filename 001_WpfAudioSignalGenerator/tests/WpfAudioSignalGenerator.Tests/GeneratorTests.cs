@@ -37,7 +37,7 @@ namespace WpfAudioSignalGenerator.Tests
             Assert.Equal(1, BitConverter.ToUInt16(wav, 20));             // PCM
             Assert.Equal(1, BitConverter.ToUInt16(wav, 22));             // mono
             Assert.Equal(8000u, BitConverter.ToUInt32(wav, 24));
-            Assert.Equal(8000u * 2, BitConverter.ToUInt32(wav, 28));    // byte rate
+            Assert.Equal(8000u * 2, BitConverter.ToUInt32(wav, 28));   // byte rate
             Assert.Equal(2, BitConverter.ToUInt16(wav, 32));             // frame size
             Assert.Equal(16, BitConverter.ToUInt16(wav, 34));
             Assert.Equal(0x61746164u, BitConverter.ToUInt32(wav, 36));   // "data"

@@ -213,8 +213,8 @@ namespace WpfAudioSignalGenerator
                         lcdDisplay.SampleRateValue = 48000;
                         break;
                     case 7:
-                        this.dwsampleRate = 82000;
-                        lcdDisplay.SampleRateValue = 82000;
+                        this.dwsampleRate = 88200;
+                        lcdDisplay.SampleRateValue = 88200;
                         break;
                     case 8:
                         this.dwsampleRate = 96000;
@@ -430,8 +430,8 @@ namespace WpfAudioSignalGenerator
                         break;
 
                     case 7:
-                        this.dwsampleRate = 82000;
-                        lcdDisplay.SampleRateValue = 82000;
+                        this.dwsampleRate = 88200;
+                        lcdDisplay.SampleRateValue = 88200;
                         break;
 
                     case 8:

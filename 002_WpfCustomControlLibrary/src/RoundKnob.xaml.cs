@@ -100,16 +100,16 @@ namespace WpfCustomControlLibrary
         }
 
         /// <summary>
-        /// The coerce callback drives the visual. It maps the value to the angle value * stepChange
-        /// - 135, clamps that to ±135 and applies the rotation, but returns the value itself
-        /// unchanged.
+        /// The coerce callback drives the visual. It maps the value to the angle (value -
+        /// MinimumValue) * stepChange - 135, clamps that to ±135 and applies the rotation, but
+        /// returns the value itself unchanged.
         /// </summary>
         static private object OnCoerceKnobValueProperty(DependencyObject d, object baseValue)
         {
             RoundKnob _rk = d as RoundKnob;
 
             // With the defaults, 50 gives 50 * 2.7 - 135 = 0, so the knob points straight up.
-            _rk.KnobRotation.Angle = (double)baseValue * _rk.stepChange - 135;
+            _rk.KnobRotation.Angle = ((double)baseValue - _rk.MinimumValue) * _rk.stepChange - 135;
 
             if (_rk.KnobRotation.Angle < -135)
                 _rk.KnobRotation.Angle = -135;
@@ -159,7 +159,7 @@ namespace WpfCustomControlLibrary
 
             // Converts the angle back to a value: 0 degrees with stepChange 2.7 gives 135 / 2.7 =
             // 50. Setting KnobValue runs the coerce callback, which applies the same angle again.
-            KnobValue = (KnobRotation.Angle + 135) / stepChange;
+            KnobValue = (KnobRotation.Angle + 135) / stepChange + MinimumValue;
 
             // Raised after KnobValue is updated, so handlers read the new value.
             OnValueChanged();
@@ -245,7 +245,7 @@ namespace WpfCustomControlLibrary
             roundKnobEllipse.RenderTransform = KnobRotation;
 
             // The same angle-to-value conversion as the wheel handler uses.
-            KnobValue = (KnobRotation.Angle + 135) / stepChange;
+            KnobValue = (KnobRotation.Angle + 135) / stepChange + MinimumValue;
 
             OnValueChanged();
         }

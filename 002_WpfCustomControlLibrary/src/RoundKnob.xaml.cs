@@ -41,9 +41,8 @@ namespace WpfCustomControlLibrary
             // Set here from the defaults. The MinimumValue and MaximumValue callbacks recompute it
             // when either bound changes later.
             stepChange= 270.0/(MaximumValue - MinimumValue);
-            // Ticks are drawn once, here, from the range and tick counts current at construction.
-            DrawMajorTicks();
-            DrawMinorTicks();
+            // Ticks are drawn on load, once the range and tick counts set in markup are applied.
+            Loaded += (s, e) => { DrawMajorTicks(); DrawMinorTicks(); };
         }
 
         protected virtual void OnValueChanged()
@@ -251,8 +250,7 @@ namespace WpfCustomControlLibrary
         }
 
         /// <summary>
-        /// Number of major divisions across the range. Only the tick drawing in the constructor
-        /// reads it.
+        /// Number of major divisions across the range. Only the tick drawing on load reads it.
         /// </summary>
         public static readonly DependencyProperty MajorTicksValueProperty =
         DependencyProperty.Register("MajorTicksValue", typeof(ushort), typeof(RoundKnob),

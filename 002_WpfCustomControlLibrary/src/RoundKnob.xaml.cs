@@ -67,6 +67,7 @@ namespace WpfCustomControlLibrary
             // Keeps stepChange matched to the range. For example, 0..200 gives 1.35 degrees per
             // unit.
             _rk.stepChange = (double)270 / (_rk.MaximumValue - _rk.MinimumValue);
+            _rk.CoerceValue(KnobValueProperty);
         }
 
         public static readonly DependencyProperty MaximumValueProperty =
@@ -82,6 +83,7 @@ namespace WpfCustomControlLibrary
         {
             RoundKnob _rk = source as RoundKnob;
             _rk.stepChange = (double)270 / (_rk.MaximumValue - _rk.MinimumValue);
+            _rk.CoerceValue(KnobValueProperty);
         }
 
         public static readonly DependencyProperty KnobValueProperty = DependencyProperty.Register("KnobValue", typeof(double), typeof(RoundKnob), 
@@ -138,7 +140,7 @@ namespace WpfCustomControlLibrary
             {
                 // At exactly 135 the guard fails, so the knob stops there.
                 if (KnobRotation.Angle >= -135 && KnobRotation.Angle < 135)  //Limits Knob to 270 rotation from -135 to 135
-                    KnobRotation.Angle += 1;
+                    KnobRotation.Angle = Math.Min(KnobRotation.Angle + 1, 135);
 
                 if (KnobRotation.Angle >= 225 && KnobRotation.Angle < 359)   // *If we need to remove limits the RHS is needed for 270 degree rotation.
                     KnobRotation.Angle += 1;
@@ -148,7 +150,7 @@ namespace WpfCustomControlLibrary
             {
                 // At exactly -135 the guard fails, so the knob stops there.
                 if (KnobRotation.Angle > -135 && KnobRotation.Angle <= 135)  //Limits Knob to 270 rotation from -135 to 135
-                    KnobRotation.Angle -= 1;
+                    KnobRotation.Angle = Math.Max(KnobRotation.Angle - 1, -135);
 
                 if (KnobRotation.Angle >= 225 && KnobRotation.Angle < 359)   //*RHS
                     KnobRotation.Angle -= 1;
@@ -236,7 +238,7 @@ namespace WpfCustomControlLibrary
                 ydis = centerOfControl.Y - mousePos.Y;
 
                 // The result lies between 0 and -90. A click at (40, 40) gives -45.
-                phase = (Math.Atan(xdis / ydis) * 360) / (2 * Math.PI) * -1;
+                phase = (Math.Atan2(xdis, ydis) * 360) / (2 * Math.PI) * -1;
 
                 KnobRotation.Angle = phase;
             }

@@ -86,7 +86,7 @@ namespace WpfAudioSignalGenerator
 
                     case 1:
                         lcdDisplay.ModeValue = "Square";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -97,7 +97,7 @@ namespace WpfAudioSignalGenerator
 
                     case 2:
                         lcdDisplay.ModeValue = "Triangular";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -108,7 +108,7 @@ namespace WpfAudioSignalGenerator
 
                     case 3:
                         lcdDisplay.ModeValue = "Sawtooth";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -293,7 +293,7 @@ namespace WpfAudioSignalGenerator
 
                     case 1:
                         lcdDisplay.ModeValue = "Square";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -304,7 +304,7 @@ namespace WpfAudioSignalGenerator
 
                     case 2:
                         lcdDisplay.ModeValue = "Triangular";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -315,7 +315,7 @@ namespace WpfAudioSignalGenerator
 
                     case 3:
                         lcdDisplay.ModeValue = "Sawtooth";
-                        if (this.wcourseFrequency > 5000)
+                        if (this.wcourseFrequency >= 5000)
                         {
                             this.wfrequency = 5000;
                             lcdDisplay.FrequencyValue = this.wfrequency;
@@ -514,7 +514,7 @@ namespace WpfAudioSignalGenerator
 
                 // Square, triangle and sawtooth are capped at 5000 Hz in the 10 kHz range. Knob
                 // position 50 times 100 gives that cap.
-                if (bWaveShape > 0 && bWaveShape < 4 && wcourseFrequency > 5000)
+                if (bWaveShape > 0 && bWaveShape < 4 && wcourseFrequency >= 5000)
                 {
                     wfrequency = 5000;
                     courseFreqKnob.KnobValue = 50;

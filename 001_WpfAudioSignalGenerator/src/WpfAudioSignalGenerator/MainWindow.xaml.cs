@@ -605,7 +605,8 @@ namespace WpfAudioSignalGenerator
         private void OnClickedOff(Object source, EventArgs args)
         {
             // Clearing signal makes the other handlers stop regenerating until output is switched
-            // on again.
+            // on again. A generation still running is waited for, so its player is stopped too.
+            generatorThread.Join();
             if (signal != null) // check if there is a wav playing
             {
                 signal.Stop();

@@ -68,7 +68,7 @@ namespace Signal_Generator
         public static SoundPlayer PlaySignal( ushort frequency, ushort sweepTime, uint sampleRate, byte waveShape, ushort volume = 0x3FFF)
         {
             MemoryStream stream = new MemoryStream();
-            System.IO.BinaryWriter writer = new System.IO.BinaryWriter((Stream)stream);
+            BinaryWriter writer = new BinaryWriter(stream);
 
             Random random = new Random();
 
@@ -122,7 +122,7 @@ namespace Signal_Generator
 
             // Phase advance per sample in radians. For example, 1000 Hz at 44100 Hz gives about
             // 0.1425.
-            double theta = (double)(TAU * frequency) / format.dwSamplesPerSecond;
+            double theta = TAU * frequency / format.dwSamplesPerSecond;
 
             // 'volume' is UInt16 with range 0 thru Uint16.MaxValue ( = 65 535)
             // we need 'amp' to have the range of 0 thru Int16.MaxValue ( = 32 767)
@@ -143,7 +143,7 @@ namespace Signal_Generator
                     {
                         // Math.Sign returns 0 where the sine is exactly 0, so the first sample is
                         // silent.
-                        short sample = (short)(amp * Math.Sign(Math.Sin(theta * (double)step)));
+                        short sample = (short)(amp * Math.Sign(Math.Sin(theta * step)));
                         writer.Write(sample);
                     }
                     break;
@@ -153,7 +153,7 @@ namespace Signal_Generator
                     {
                         // 0.6366... is 2/π, which scales the asin range of ±π/2 to ±1 before amp
                         // is applied.
-                        short sample = (short)(amp * (0.6366197723675813660955486219363361597061371736328125 * Math.Asin(Math.Sin(1.013416985028965770749242070200853049755096435546875 * (theta * (double)step)))));
+                        short sample = (short)(amp * (0.6366197723675814 * Math.Asin(Math.Sin(1.0134169850289658 * (theta * step)))));
                         writer.Write(sample);
                     }
                     break;
@@ -161,7 +161,7 @@ namespace Signal_Generator
                 case 3:
                     for (int step = 0; step < period; step++)
                     {
-                        short sample = (short)(amp * (1.0 - (2.0 * Math.Abs(Math.Ceiling((theta * (double)(step)) * 0.16) - ((theta * (double)(step)) * 0.16)))));
+                        short sample = (short)(amp * (1.0 - (2.0 * Math.Abs(Math.Ceiling((theta * step) * 0.16) - ((theta * step) * 0.16)))));
                         writer.Write(sample);
                     }
                     break;

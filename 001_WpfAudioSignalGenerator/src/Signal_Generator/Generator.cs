@@ -45,12 +45,12 @@ namespace Signal_Generator
     class WaveDataChunk
     {
         public uint dwGroupID;        // 4
-        public uint dwFormatChunkSize;   // 4
+        public uint dwChunkSize;         // 4
 
         public WaveDataChunk()
         {
             dwGroupID = 0x61746164;    // "data"
-            dwFormatChunkSize = 0;
+            dwChunkSize = 0;
         }
     }
 
@@ -96,14 +96,14 @@ namespace Signal_Generator
             // Integer seconds times rate. Non-sweep shapes always get 10 s, so 44100 Hz gives
             // 441000 samples. A sweep lasts sweepTime seconds, and duration is a ushort, so
             // sweepTime must stay below 66.
-            uint period = (format.dwSamplesPerSecond) * (uint)(duration / 1000);
+            uint sampleCount = format.dwSamplesPerSecond * (uint)(duration / 1000);
 
             // At two bytes per frame, 441000 samples make 882000 data bytes.
-            dataChunk.dwFormatChunkSize = period * format.wFrameSize;
+            dataChunk.dwChunkSize = sampleCount * format.wFrameSize;
 
             // The RIFF size leaves out the first 8 bytes: 4 + 8 + 16 + 8 = 36 header bytes plus
             // the data. For example, 36 + 882000 = 882036.
-            header.dwFileLength = (uint)(waveHeaderSize + chunkSize + format.dwFormatChunkSize + chunkSize + dataChunk.dwFormatChunkSize);
+            header.dwFileLength = (uint)(waveHeaderSize + chunkSize + format.dwFormatChunkSize + chunkSize + dataChunk.dwChunkSize);
             // The field order here is the on-disk WAV layout. Reordering these writes corrupts the
             // file.
             writer.Write(header.dwGroupID);
@@ -118,7 +118,7 @@ namespace Signal_Generator
             writer.Write(format.wFrameSize);
             writer.Write(format.wBitsPerSample);
             writer.Write(dataChunk.dwGroupID);
-            writer.Write(dataChunk.dwFormatChunkSize);
+            writer.Write(dataChunk.dwChunkSize);
 
             // Phase advance per sample in radians. For example, 1000 Hz at 44100 Hz gives about
             // 0.1425.
@@ -131,7 +131,7 @@ namespace Signal_Generator
             switch (waveShape)
             {
                 case 0:
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         short s = (short)(amp * Math.Sin(theta * step));
                         writer.Write(s);
@@ -139,7 +139,7 @@ namespace Signal_Generator
                     break;
 
                 case 1:
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         // Math.Sign returns 0 where the sine is exactly 0, so the first sample is
                         // silent.
@@ -149,7 +149,7 @@ namespace Signal_Generator
                     break;
 
                 case 2:
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         // 0.6366... is 2/π, which scales the asin range of ±π/2 to ±1 before amp
                         // is applied.
@@ -159,7 +159,7 @@ namespace Signal_Generator
                     break;
 
                 case 3:
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         short sample = (short)(amp * (1.0 - (2.0 * Math.Abs(Math.Ceiling((theta * step) * 0.16) - ((theta * step) * 0.16)))));
                         writer.Write(sample);
@@ -170,7 +170,7 @@ namespace Signal_Generator
                     // The six filter states carry over between samples, and prevB6 holds the
                     // previous input term, so it is added one sample late.
                     double prevB0 = 0, prevB1 = 0, prevB2 = 0, prevB3 = 0, prevB4 = 0, prevB5 = 0, prevB6 = 0;
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         double val = random.NextDouble() * 2 - 1;
                         prevB0 = (0.99886 * prevB0) + (val * 0.0555179);
@@ -190,7 +190,7 @@ namespace Signal_Generator
                     break;
 
                 case 5:
-                    for (int step = 0; step < period; step++)
+                    for (int step = 0; step < sampleCount; step++)
                     {
                         double val = random.NextDouble() * 2 - 1;
                         val *= amp;
@@ -200,7 +200,7 @@ namespace Signal_Generator
                     break;
 
                 case 6:
-                    for (uint step = 0; step < period; step++)
+                    for (uint step = 0; step < sampleCount; step++)
                     {
                         // The square is taken in double: as a uint it would overflow from step
                         // 65535 on, which every sweep longer than 1.49 s reaches.

@@ -502,7 +502,7 @@ namespace WpfAudioSignalGenerator
             waveOutSetVolume(IntPtr.Zero, newVolume);
 
             // set needle on panel meter
-            panelMeter.NeedleValue = (double)(ushort)levelKnob.KnobValue;
+            panelMeter.NeedleValue = (ushort)levelKnob.KnobValue;
         }
 
         private void CourseFreqKnob_ValueChanged(object sender, EventArgs e)
@@ -526,7 +526,7 @@ namespace WpfAudioSignalGenerator
             {
                 // The 20 kHz range offsets the coarse value by 10000, so knob 25 gives 12500 Hz
                 // before the fine value is added.
-                this.wcourseFrequency = (ushort)((10000) + Math.Round(courseFreqKnob.KnobValue) * 100);
+                this.wcourseFrequency = (ushort)(10000 + Math.Round(courseFreqKnob.KnobValue) * 100);
                 this.wfrequency = (ushort)(this.wcourseFrequency + this.wfineFrequency);
                 lcdDisplay.FrequencyValue = this.wfrequency;
             }

@@ -179,8 +179,8 @@ namespace WpfCustomControlLibrary
             ctrlSize.Height = routeCanvas.ActualHeight;
             ctrlSize.Width  = routeCanvas.ActualWidth;
 
-            centerOfControl.X = (double)ctrlSize.Width / 2;
-            centerOfControl.Y = (double)ctrlSize.Height / 2;
+            centerOfControl.X = ctrlSize.Width / 2;
+            centerOfControl.Y = ctrlSize.Height / 2;
 
             mousePos = e.GetPosition(routeCanvas);
 
@@ -294,16 +294,14 @@ namespace WpfCustomControlLibrary
             Point startPoint = new Point();
             Point endPoint = new Point();
 
-            //Complete range of the knob is 270 degree -135 to 135
-            double _r = 270.0 / (MaximumValue - MinimumValue);
             //Calculates the step change between the ticks
             double stepChangeMajor = ((MaximumValue - MinimumValue) / MajorTicks);
-            double stepChangeMajorAngle = stepChangeMajor * _r;
+            double stepChangeMajorAngle = stepChangeMajor * stepChange;
 
             // The knob height of 60 gives a radius of 30, so major ticks run from radius 32 to 42
             // around the canvas centre.
-            double startDrawingMajorAt = (double)roundKnobEllipse.Height / 2 + 2;
-            double stopDrawingMajorAt = (double)roundKnobEllipse.Height / 2 + 12;
+            double startDrawingMajorAt = roundKnobEllipse.Height / 2 + 2;
+            double stopDrawingMajorAt = roundKnobEllipse.Height / 2 + 12;
 
             for (double angle = -135; angle <= 135; angle += stepChangeMajorAngle)
             {
@@ -376,14 +374,12 @@ namespace WpfCustomControlLibrary
             Point startPoint = new Point();
             Point endPoint = new Point();
 
-            //Complete range of the knob is 270 degree -135 to 135
-            double _r = 270.0 / (MaximumValue - MinimumValue);
             //Calculates the step change between the ticks
             double stepChangeMinor = ((MaximumValue - MinimumValue) / MajorTicks) / (double)MinorTicks;
-            double stepChangeMinorAngle = stepChangeMinor * _r;
+            double stepChangeMinorAngle = stepChangeMinor * stepChange;
 
-            double startDrawingMinorAt = (double)roundKnobEllipse.Height / 2 + 2;
-            double stopDrawingMinorAt = (double)roundKnobEllipse.Height / 2 + 7;
+            double startDrawingMinorAt = roundKnobEllipse.Height / 2 + 2;
+            double stopDrawingMinorAt = roundKnobEllipse.Height / 2 + 7;
 
             for (double angle = -135; angle <= 135; angle += stepChangeMinorAngle)
             {

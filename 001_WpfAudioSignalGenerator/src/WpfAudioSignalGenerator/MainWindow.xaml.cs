@@ -611,7 +611,6 @@ namespace WpfAudioSignalGenerator
             {
                 signal.Stop();
                 signal = null;
-                generatorThread.Abort();
                 led.LedColour = "Green";
                 led.LedOnState = false;
             }
